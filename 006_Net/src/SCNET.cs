@@ -1,0 +1,177 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using System.Net;
+using System.Net.Sockets;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using Des;
+namespace Net
+{
+    public class SCNET
+    {
+        #region sckect
+        const int port = 8082;//消息询问端口
+        private string ServerIP;//IP
+        private UdpClient udpClient = null;
+        private IPAddress ipAddress;
+        private IPEndPoint ipEndPoint;
+        private string ServerKey;
+        private string ClientIP;//IP
+        private string ReturnSeverKey;
+        private UnicodeEncoding encode;//转码
+        private DesLock DL;
+        protected string[] VodKey;
+        /// <summary>
+        /// 对方设置的ip
+        /// </summary>
+        public string ClientSetIP
+        {
+            get { return ClientIP; }
+        }
+        public string RKey
+        {
+            get { return ReturnSeverKey; }
+        }
+        /// <summary>
+        /// 获取本地ip
+        /// </summary>
+        public void GetLocalIP()
+        {
+            try
+            {
+                IPAddress[] addressList = Dns.GetHostAddresses(Dns.GetHostName());
+                foreach (IPAddress _IPAddress in addressList)
+                {
+                    if (_IPAddress.AddressFamily.Equals(AddressFamily.InterNetwork))
+                        ClientIP = _IPAddress.ToString();
+                }
+            }
+            catch 
+            {
+                ClientIP = "";
+            }
+        }
+        #endregion
+
+        private int num = 0;
+        //时间定义
+        public struct SystemTime
+        {
+            public short wYear;
+            public short wMonth;
+            public short wDayOfWeek;
+            public short wDay;
+            public short wHour;
+            public short wMinute;
+            public short wSecond;
+            public short wMilliseconds;
+        }
+
+        [DllImport("kernel32.dll", SetLastError = true)]
+        public static extern int SetLocalTime(ref SystemTime lpSystemTime);  //本地时间赋值
+
+        /// <summary>
+        /// 连续机socket
+        /// </summary>
+        /// <param name="key1">密钥1</param>
+        /// <param name="key2">密钥2</param>
+        /// <param name="sip">服务器ip</param>
+        public SCNET(string key1, string key2, string sip)
+        {
+            DL = new DesLock(key1, key2);//密钥
+            
+            ServerIP =sip;
+
+            encode = new UnicodeEncoding();//转码
+            VodKey = new string[] { "00000001", "10000000", "20000000" };
+            RunStation = 0;
+        }
+        /// <summary>
+        /// 发送询问包(等待回应模式)
+        /// </summary>
+        /// <param name="key">电脑主机编号</param>
+        /// <returns></returns>
+        public bool SendKey(int key)
+        {
+            ipAddress = IPAddress.Parse(ServerIP);
+            bool flog;
+            try
+            {
+                ipEndPoint = new IPEndPoint(ipAddress, port);//指定服务器IPEndPoint主机地址和端口号
+                udpClient = new UdpClient();
+                udpClient.Connect(ipEndPoint);//建立UDP连接
+                /*
+                 * 发送数据,首先需要将字符串转为字节数组存储
+                 * 二进制字节流(加密) 电脑编号+IP
+                 * */
+                byte[] sStream = encode.GetBytes( DL.EncryptDES(DL.Randstr(30)+ClientIP + key.ToString()));
+                udpClient.Send(sStream, sStream.Length);
+                flog = true;
+            }
+            catch 
+            {
+                flog = false;
+            }
+
+            return flog;
+        }
+        public int RunStation;
+        /// <summary>
+        /// 接收 问询包(等待回应模式)
+        /// </summary>
+        public void receive()
+        {
+            ReturnSeverKey = "";
+            num = 0;
+            while(ReturnSeverKey == "" && num <= 100)
+            {
+                try
+                {
+                    byte[] rStream = udpClient.Receive(ref ipEndPoint); //按照UDP连接IPEndPoint接收数据
+                    ServerKey = encode.GetString(rStream);
+
+                    if (ServerKey.Length > 0)
+                    {
+                        ReturnSeverKey = DL.DecryptDES(ServerKey).Remove(0,ClientIP.Length);
+                        DateTime nowtim =Convert.ToDateTime( ReturnSeverKey.Substring(8, ReturnSeverKey.Length - 8));
+                        readtime(nowtim);
+
+                        ReturnSeverKey = ReturnSeverKey.Substring(0, 8);                        
+                        if (ReturnSeverKey == VodKey[0])
+                        {
+                            RunStation = 1;
+                        }
+                        else if (ReturnSeverKey == VodKey[1])
+                        {
+                            RunStation = 2;
+                        }
+                        else if (ReturnSeverKey == VodKey[2])
+                        {
+                            RunStation = 3;
+                        }
+                        return;
+                    }
+                    num++;
+                }
+                catch
+                {
+                    RunStation = 0;
+                    return;
+                }
+            }            
+        }
+        public void readtime(DateTime nowtime)
+        {
+            SystemTime systime = new SystemTime();
+            systime.wDay = Convert.ToInt16(nowtime.Day);//天
+            systime.wHour = Convert.ToInt16(nowtime.Hour);//时
+            systime.wYear = Convert.ToInt16(nowtime.Year);//年
+            systime.wMinute = Convert.ToInt16(nowtime.Minute);//分
+            systime.wMonth = Convert.ToInt16(nowtime.Month);//月
+            systime.wSecond = Convert.ToInt16(nowtime.Second);//秒
+            SetLocalTime(ref systime);
+        }
+
+    }
+}
