@@ -95,10 +95,10 @@ namespace FoodPage
 				Result[j,2]="";
 				Result[j,3]="";
 			}
-			if(SongIndex==ShowCount)
+			if(SongIndex==ShowCount || (SongIndex==count && count<ShowCount))
 			{
-				// After the first page, wrap to the last page, which starts count - showcount rows
-				// in. With 23 rows at 10 per page, it starts at row 20.
+				// From the end of the first page, or of a single short page, wrap to the last page,
+				// which starts count - showcount rows in. With 23 rows at 10 per page, it starts at row 20.
 				SongIndex=count-showcount;
 				_NowPage=_Page;
 			}
