@@ -32,7 +32,6 @@ namespace System.Data.OleDb
         public override void ChangeDatabase(string databaseName) => Sqlite.ChangeDatabase(databaseName);
         protected override DbTransaction BeginDbTransaction(IsolationLevel isolationLevel) => Sqlite.BeginTransaction(isolationLevel);
         protected override DbCommand CreateDbCommand() => CreateCommand();
-        protected override void Dispose(bool disposing) { if (disposing) Sqlite.Dispose(); base.Dispose(disposing); }
     }
 
     public class OleDbCommand : DbCommand
