@@ -56,6 +56,16 @@ public class DataTests
         Assert.Null(data.sqlsatrt("missing", sa));
     }
 
+    [Theory]
+    [InlineData(1)]
+    [InlineData(2)]
+    public void SqladdPassesOnAStatementThatFails(int sa)
+    {
+        Data data = NewData(sa);
+        data.Selectsql = "INSERT INTO songs (id, title) VALUES (1, 'Again')";
+        Assert.ThrowsAny<DbException>(() => data.sqladd(sa));
+    }
+
     [Fact]
     public void SqladpAdapterFillsAndUpdatesThroughItsClosedConnection()
     {

@@ -15,10 +15,17 @@ public class DesLockTests
     }
 
     [Fact]
+    public void EncryptDESGivesNullWhenTheKeyIsNoDesKey()
+    {
+        // Eight characters, but 24 bytes in UTF-8: no DES key, so nothing may go out as plain text.
+        Assert.Null(new DesLock("vodkey01", "密钥密钥密钥密钥").EncryptDES("点歌 42"));
+    }
+
+    [Fact]
     public void RandstrGivesThatManyLettersFromItsTable()
     {
         string letters = des.Randstr(30);
         Assert.Equal(30, letters.Length);
-        Assert.All(letters, c => Assert.Contains(c, "abbDefghijKLmNOpQRstuvWXYZ"));
+        Assert.All(letters, c => Assert.Contains(c, "abcDefghijKLmNOpQRstuvWXYZ"));
     }
 }

@@ -1,3 +1,6 @@
+using System.Net;
+using System.Net.Sockets;
+using System.Threading.Tasks;
 using Net;
 using Stubs;
 using Xunit;
@@ -31,5 +34,16 @@ public class SCNETTests
     public void WithNothingListeningRunStationStaysZero()
     {
         Assert.Equal(0, Ask().RunStation);
+    }
+
+    [Fact]
+    public void ReceiveGivesUpWhenTheServerNeverAnswers()
+    {
+        using (new UdpClient(new IPEndPoint(IPAddress.Loopback, 8082)))
+        {
+            Task<SCNET> asking = Task.Run(() => Ask());
+            Assert.True(asking.Wait(15000));
+            Assert.Equal(0, asking.Result.RunStation);
+        }
     }
 }

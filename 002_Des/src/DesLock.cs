@@ -51,7 +51,8 @@ namespace Des
             result = Convert.ToBase64String(mStream.ToArray());
 
 			}catch{
-			result=encryptString;
+			//加密失败时返回null, 不把明文当作密文返回
+			result=null;
 			}
 			return result;
         }
@@ -92,7 +93,7 @@ namespace Des
             {
                 int num = rd.Next(26);//生成的数字在0-25
                 //生成的数字对应的地方就是临时字符
-                char[] array = new char[] {'a','b','b','D','e','f','g','h','i','j','K','L','m','N','O','p','Q','R','s','t','u','v','W','X','Y','Z'};
+                char[] array = new char[] {'a','b','c','D','e','f','g','h','i','j','K','L','m','N','O','p','Q','R','s','t','u','v','W','X','Y','Z'};
                     
                 char numStr = array[num];
                 

@@ -12,6 +12,7 @@ namespace Net
     {
         #region sckect
         const int port = 8082;//消息询问端口
+        const int timeout = 3000;//等待回应的毫秒数
         private string ServerIP;//IP
         private UdpClient udpClient = null;
         private IPAddress ipAddress;
@@ -99,7 +100,10 @@ namespace Net
             try
             {
                 ipEndPoint = new IPEndPoint(ipAddress, port);//指定服务器IPEndPoint主机地址和端口号
+                if (udpClient != null)
+                    udpClient.Close();//关闭上次询问的连接
                 udpClient = new UdpClient();
+                udpClient.Client.ReceiveTimeout = timeout;//服务器不回应时, receive 不会一直等
                 udpClient.Connect(ipEndPoint);//建立UDP连接
                 /*
                  * 发送数据,首先需要将字符串转为字节数组存储

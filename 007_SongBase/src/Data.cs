@@ -49,11 +49,16 @@ namespace SongBase
                 adp.SelectCommand = cmd;
                 DataSet ds = new DataSet();
                 // Fill puts the result under the given table name, so callers must read
-                // ds.Tables[tablename] and not index 0.
-                adp.Fill(ds, tablename);
-                // This line does not run if Open or Fill throws, so an exception reaches the
-                // caller with no Close here.
-                con.Close();
+                // ds.Tables[tablename] and not index 0. If Fill throws, the connection is closed
+                // and the exception reaches the caller.
+                try
+                {
+                    adp.Fill(ds, tablename);
+                }
+                finally
+                {
+                    con.Close();
+                }
                 return ds;
             }
             else
@@ -65,8 +70,14 @@ namespace SongBase
                 OleDbDataAdapter adp = new OleDbDataAdapter();
                 adp.SelectCommand = cmd;
                 DataSet ds = new DataSet();
-                adp.Fill(ds, tablename);
-                con.Close();
+                try
+                {
+                    adp.Fill(ds, tablename);
+                }
+                finally
+                {
+                    con.Close();
+                }
                 return ds ;
             }
         }
@@ -92,8 +103,14 @@ namespace SongBase
                     SqlDataAdapter adp = new SqlDataAdapter();
                     adp.SelectCommand = cmd;
                     DataSet ds = new DataSet();
-                    adp.Fill(ds, tablename);
-                    con.Close();
+                    try
+                    {
+                        adp.Fill(ds, tablename);
+                    }
+                    finally
+                    {
+                        con.Close();
+                    }
                     // Tables[tablename] is the table that Fill just created under that name.
                     dt = ds.Tables[tablename];
                 }
@@ -106,8 +123,14 @@ namespace SongBase
                     OleDbDataAdapter adp = new OleDbDataAdapter();
                     adp.SelectCommand = cmd;
                     DataSet ds = new DataSet();
-                    adp.Fill(ds, tablename);
-                    con.Close();
+                    try
+                    {
+                        adp.Fill(ds, tablename);
+                    }
+                    finally
+                    {
+                        con.Close();
+                    }
                     dt = ds.Tables[tablename];
                 }
             }
@@ -148,16 +171,15 @@ namespace SongBase
                 con.Open();
                 SqlCommand cmd = con.CreateCommand();
                 cmd.CommandText = _selectsql;
-                // Only the execute is guarded, and its failures are dropped, so the caller cannot
-                // tell whether the statement changed anything.
+                // A failing statement closes the connection and its exception reaches the caller.
                 try
                 {
                     cmd.ExecuteNonQuery();
                 }
-                catch
+                finally
                 {
+                    con.Close();
                 }
-                con.Close();
             }
             else
             {
@@ -169,10 +191,10 @@ namespace SongBase
                 {
                     cmd.ExecuteNonQuery();
                 }
-                catch
+                finally
                 {
+                    con.Close();
                 }
-                con.Close();
             }
         }
     }
