@@ -9,10 +9,10 @@ namespace CDUsbDisk
     {
         public String cdlen;
 
-        [System.Runtime.InteropServices.DllImport("kernel32.dll ")]
+        [DllImport("kernel32.dll")]
         internal static extern uint GetLogicalDriveStrings(uint nBufferLength, IntPtr lpBuffer);
 
-        [System.Runtime.InteropServices.DllImport("kernel32.dll ")]
+        [DllImport("kernel32.dll")]
         internal static extern uint GetDriveType(string lpRootPathName);
 
         public ArrayList FinaUsb(String dex)
@@ -25,13 +25,13 @@ namespace CDUsbDisk
             ArrayList list = new ArrayList();
             SelectQuery selectQuery = new SelectQuery("select * from win32_logicaldisk");
             ManagementObjectSearcher objectSearcher = new ManagementObjectSearcher(selectQuery);
-            foreach (ManagementObject share in objectSearcher.Get())
+            foreach (ManagementObject disk in objectSearcher.Get())
             {
                 // DriveType is compared as text, so dex must be the plain decimal code; if nothing
                 // matches, an empty list is returned.
-                if ((share["DriveType"].ToString() == dex))
+                if ((disk["DriveType"].ToString() == dex))
                 {
-                    list.Add(share["Name"].ToString());
+                    list.Add(disk["Name"].ToString());
                 }
             }
             return list;
