@@ -12,7 +12,7 @@ namespace Des
     public class DesLock
     {
         //向量iv
-        private byte[] Keys;
+        private byte[] rgbIV;
         //密钥
         private byte[] rgbKey;
  
@@ -25,7 +25,7 @@ namespace Des
         {
             key=   key1;
             encryptKey = key2;
-            Keys = Encoding.UTF8.GetBytes(key.Substring(0, 8));
+            rgbIV = Encoding.UTF8.GetBytes(key.Substring(0, 8));
             rgbKey = Encoding.UTF8.GetBytes(encryptKey.Substring(0, 8)); 
         }
 
@@ -36,12 +36,10 @@ namespace Des
         {
             string result;
 			try{
-            byte[] rgbKey = Keys; //直接用密码字符串作为向量
-
             byte[] inputByteArray = Encoding.UTF8.GetBytes(encryptString);
             DESCryptoServiceProvider dCSP = new DESCryptoServiceProvider();
             MemoryStream mStream = new MemoryStream();
-            CryptoStream cst = new CryptoStream(mStream, dCSP.CreateEncryptor(this.rgbKey, rgbKey),
+            CryptoStream cst = new CryptoStream(mStream, dCSP.CreateEncryptor(rgbKey, rgbIV), //直接用密码字符串作为向量
                 CryptoStreamMode.Write);
             cst.Write(inputByteArray, 0, inputByteArray.Length);
             cst.FlushFinalBlock();
@@ -63,12 +61,10 @@ namespace Des
         /// <returns></returns>
         public string DecryptDES(string decryptString)
         {
-            byte[] rgbKey = Keys; //使用密码作为向量
-
             byte[] inputByteArray = Convert.FromBase64String(decryptString);
             DESCryptoServiceProvider dCSP = new DESCryptoServiceProvider();
             MemoryStream mStream = new MemoryStream();
-            CryptoStream cst = new CryptoStream(mStream, dCSP.CreateDecryptor(this.rgbKey, rgbKey),
+            CryptoStream cst = new CryptoStream(mStream, dCSP.CreateDecryptor(rgbKey, rgbIV), //使用密码作为向量
                 CryptoStreamMode.Write);
             cst.Write(inputByteArray, 0, inputByteArray.Length);
             cst.FlushFinalBlock();
@@ -95,10 +91,10 @@ namespace Des
                 //生成的数字对应的地方就是临时字符
                 char[] array = new char[] {'a','b','c','D','e','f','g','h','i','j','K','L','m','N','O','p','Q','R','s','t','u','v','W','X','Y','Z'};
                     
-                char numStr = array[num];
+                char letter = array[num];
                 
                 //连接字符，将生成的数赋给临时字符串
-                temp += Convert.ToString(numStr);
+                temp += Convert.ToString(letter);
 
             }
 
