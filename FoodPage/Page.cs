@@ -84,9 +84,9 @@ namespace FoodPage
 			_Page=PageCounts(count,ShowCount);
 			string [,] Result=new string [ShowCount,4];
 			// Row count of the last page. A zero remainder means the last page is full.
-			int showcount=count%ShowCount;
-			if(showcount==0)
-				showcount=ShowCount;
+			int lastPageCount=count%ShowCount;
+			if(lastPageCount==0)
+				lastPageCount=ShowCount;
 			for(int j=0;j<ShowCount;j++)
 			{	
 				// Rows a short page leaves unfilled stay blank.
@@ -98,8 +98,8 @@ namespace FoodPage
 			if(SongIndex==ShowCount || (SongIndex==count && count<ShowCount))
 			{
 				// From the end of the first page, or of a single short page, wrap to the last page,
-				// which starts count - showcount rows in. With 23 rows at 10 per page, it starts at row 20.
-				SongIndex=count-showcount;
+				// which starts count - lastPageCount rows in. With 23 rows at 10 per page, it starts at row 20.
+				SongIndex=count-lastPageCount;
 				_NowPage=_Page;
 			}
 			else if(SongIndex>ShowCount && SongIndex<count)
@@ -113,7 +113,7 @@ namespace FoodPage
             {
                 // The last page may be short, so step back over it and then one full page: 23 - 3
                 // - 10 = 10.
-                SongIndex = SongIndex - ShowCount - showcount;
+                SongIndex = SongIndex - ShowCount - lastPageCount;
                 _NowPage--;
             }
 			for(int i=0;i<ShowCount;i++)

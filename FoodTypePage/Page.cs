@@ -87,9 +87,9 @@ namespace FoodTypePage
             // the first rows are shown and NowPage stays unchanged.
             _Page = PageCounts(count, ShowCount);
             string[,] SongTxt = new string[ShowCount, 1];
-            int extrapage = count % ShowCount;//看有餘數與否
-            if (extrapage == 0)//沒有餘數則控制當頁終點直=顯示控制筆數量
-                extrapage = ShowCount;
+            int lastPageCount = count % ShowCount;//看有餘數與否
+            if (lastPageCount == 0)//沒有餘數則控制當頁終點直=顯示控制筆數量
+                lastPageCount = ShowCount;
             //開始清空顯示字串陣列
             for (int i = 0; i < ShowCount; i++)
                 SongTxt[i, 0] = "";
@@ -98,7 +98,7 @@ namespace FoodTypePage
             {
                 // From the end of the first page, or of a single short page, jump to the start of
                 // the last page: 23 rows at 10 per page give 23 - 3 = 20.
-                SongIndex = count - extrapage;
+                SongIndex = count - lastPageCount;
                 _NowPage = _Page;
             }
             //當索引沒有到達了顯示終點且大於顯示筆時
@@ -113,7 +113,7 @@ namespace FoodTypePage
             {
                 // The last page may be short, so step back over its remainder plus one full page:
                 // 23 rows at 10 per page give 23 - 10 - 3 = 10.
-                SongIndex = SongIndex - (ShowCount) - extrapage;
+                SongIndex = SongIndex - ShowCount - lastPageCount;
                 _NowPage -= 1;
 
             }

@@ -58,8 +58,8 @@ namespace SingerP
 			_Page=PageCounts(count,ShowCount);
 			SongTxt=new string[ShowCount];
 			//最后一页要显示的歌名数
-			int count_2=count%ShowCount;
-			if(count_2==0) count_2=ShowCount;
+			int lastPageCount=count%ShowCount;
+			if(lastPageCount==0) lastPageCount=ShowCount;
 			for(i=0;i<ShowCount;i++)
 			{
 				SongTxt[i]="";
@@ -68,7 +68,7 @@ namespace SingerP
 			// page is on screen.
 			if(SongIndex==ShowCount || (SongIndex==count && count<ShowCount))	//当前处于第一页，转到最后一页
 			{
-				SongIndex=count-count_2;				//要显示的歌名的索引
+				SongIndex=count-lastPageCount;				//要显示的歌名的索引
 				_NowPage=_Page;
 			}
 			else if(SongIndex>ShowCount && SongIndex<count)
@@ -80,9 +80,9 @@ namespace SingerP
 			}
 			else if(SongIndex==count)
 			{
-				// The last page holds only count_2 titles, so step back those plus one full page:
+				// The last page holds only lastPageCount titles, so step back those plus one full page:
 				// 23-10-3 gives 10.
-				SongIndex=SongIndex-ShowCount-count_2;
+				SongIndex=SongIndex-ShowCount-lastPageCount;
 				_NowPage=_NowPage-1;
 			}
 			for(i=0;i<ShowCount;i++)
