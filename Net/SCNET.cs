@@ -10,7 +10,7 @@ namespace Net
 {
     public class SCNET
     {
-        #region sckect
+        #region socket
         const int port = 8082;//消息询问端口
         const int timeout = 3000;//等待回应的毫秒数
         private string ServerIP;//IP
@@ -19,9 +19,9 @@ namespace Net
         private IPEndPoint ipEndPoint;
         private string ServerKey;
         private string ClientIP;//IP
-        private string ReturnSeverKey;
+        private string ReturnServerKey;
         private UnicodeEncoding encode;//转码
-        private DesLock DL;
+        private DesLock desLock;
         protected string[] VodKey;
         /// <summary>
         /// 对方设置的ip
@@ -32,7 +32,7 @@ namespace Net
         }
         public string RKey
         {
-            get { return ReturnSeverKey; }
+            get { return ReturnServerKey; }
         }
         /// <summary>
         /// 获取本地ip
@@ -42,10 +42,10 @@ namespace Net
             try
             {
                 IPAddress[] addressList = Dns.GetHostAddresses(Dns.GetHostName());
-                foreach (IPAddress _IPAddress in addressList)
+                foreach (IPAddress address in addressList)
                 {
-                    if (_IPAddress.AddressFamily.Equals(AddressFamily.InterNetwork))
-                        ClientIP = _IPAddress.ToString();
+                    if (address.AddressFamily.Equals(AddressFamily.InterNetwork))
+                        ClientIP = address.ToString();
                 }
             }
             catch 
@@ -55,7 +55,7 @@ namespace Net
         }
         #endregion
 
-        private int num = 0;
+        private int tries = 0;
         //时间定义
         public struct SystemTime
         {
@@ -80,7 +80,7 @@ namespace Net
         /// <param name="sip">服务器ip</param>
         public SCNET(string key1, string key2, string sip)
         {
-            DL = new DesLock(key1, key2);//密钥
+            desLock = new DesLock(key1, key2);//密钥
             
             ServerIP =sip;
 
@@ -96,7 +96,7 @@ namespace Net
         public bool SendKey(int key)
         {
             ipAddress = IPAddress.Parse(ServerIP);
-            bool flog;
+            bool sent;
             try
             {
                 ipEndPoint = new IPEndPoint(ipAddress, port);//指定服务器IPEndPoint主机地址和端口号
@@ -109,16 +109,16 @@ namespace Net
                  * 发送数据,首先需要将字符串转为字节数组存储
                  * 二进制字节流(加密) 电脑编号+IP
                  * */
-                byte[] sStream = encode.GetBytes( DL.EncryptDES(DL.Randstr(30)+ClientIP + key.ToString()));
+                byte[] sStream = encode.GetBytes( desLock.EncryptDES(desLock.Randstr(30)+ClientIP + key.ToString()));
                 udpClient.Send(sStream, sStream.Length);
-                flog = true;
+                sent = true;
             }
             catch 
             {
-                flog = false;
+                sent = false;
             }
 
-            return flog;
+            return sent;
         }
         public int RunStation;
         /// <summary>
@@ -126,9 +126,9 @@ namespace Net
         /// </summary>
         public void receive()
         {
-            ReturnSeverKey = "";
-            num = 0;
-            while(ReturnSeverKey == "" && num <= 100)
+            ReturnServerKey = "";
+            tries = 0;
+            while(ReturnServerKey == "" && tries <= 100)
             {
                 try
                 {
@@ -137,26 +137,26 @@ namespace Net
 
                     if (ServerKey.Length > 0)
                     {
-                        ReturnSeverKey = DL.DecryptDES(ServerKey).Remove(0,ClientIP.Length);
-                        DateTime nowtim =Convert.ToDateTime( ReturnSeverKey.Substring(8, ReturnSeverKey.Length - 8));
-                        readtime(nowtim);
+                        ReturnServerKey = desLock.DecryptDES(ServerKey).Remove(0,ClientIP.Length);
+                        DateTime serverTime =Convert.ToDateTime( ReturnServerKey.Substring(8, ReturnServerKey.Length - 8));
+                        readtime(serverTime);
 
-                        ReturnSeverKey = ReturnSeverKey.Substring(0, 8);                        
-                        if (ReturnSeverKey == VodKey[0])
+                        ReturnServerKey = ReturnServerKey.Substring(0, 8);                        
+                        if (ReturnServerKey == VodKey[0])
                         {
                             RunStation = 1;
                         }
-                        else if (ReturnSeverKey == VodKey[1])
+                        else if (ReturnServerKey == VodKey[1])
                         {
                             RunStation = 2;
                         }
-                        else if (ReturnSeverKey == VodKey[2])
+                        else if (ReturnServerKey == VodKey[2])
                         {
                             RunStation = 3;
                         }
                         return;
                     }
-                    num++;
+                    tries++;
                 }
                 catch
                 {
